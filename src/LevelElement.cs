@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelElement : MonoBehaviour 
+{
+    public ObjectType objectType;
+
+}
