@@ -4,7 +4,22 @@ public class CleanAFMode : GalreBexceneInstance
 {
     public override void Gamescene_Setuplevel(bool hardreset = false)
     {
-
+        ResultsBanner.Instance.ResetBanner();
+        WatchAdsToContinue.Instance.Reset();
+        if (!hardreset)
+        {
+            // The run goes on: the hole is armed again and the clock runs on from where it stopped.
+            HoleController.Instance.Expand();
+            HoleController.Instance.GetComponentInChildren<HoleEndCollision>(true).gameObject.SetActive(true);
+            Timer.Instance.ContinueTimer();
+            return;
+        }
+        ZSingleton<ZObjectMgr>.Instance.ResetAll();
+        HoleController.Instance.ResetPos();
+        Timer.Instance.ResetTimer();
+        Timer.Instance.StartTimer();
+        LevelSceneManager.Instance.SetupLevel();
+        LevelChecker.Instance.UpdatedBar(LevelSceneManager.Instance.GetTotalObjectsCollected(), 0);
     }
 
     public override void Gamescene_Score()
@@ -22,6 +37,8 @@ public class CleanAFMode : GalreBexceneInstance
 
     public override void Gamescene_Unloadlevel()
     {
-         
+        Timer.Instance.StopTimer();
+        HoleController.Instance.StartVacuum(false);
+        HoleController.Instance.isActive = false;
     }
 }

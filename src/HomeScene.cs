@@ -15,9 +15,12 @@ public class HomeScene : ZGameScene {
         
         if(button.name == "btn_play") {
 			ZGameMgr.instance.ShowScene("GameScene");
+			// A new run starts in the hole game; the battery game sets itself up when it starts.
+			if(GameScene.instance)
+				GameScene.instance.SetupLevel();
         }
         else if(button.name == "btn_shop") {
-            ZGameMgr.instance.ShowScene("ShopScene");
+            GameScene.instance.ShowShop(true);
         }
     }
 

@@ -18,7 +18,7 @@ public class SpatulaAnimator : MonoBehaviour
         // Cancel first so a running Release or Reset tween cannot fight the new rotation.
         LeanTween.cancel(m_objSpatula);
 
-        LeanTween.rotateLocal(m_objSpatula, new Vector3(120.0f, 90.0f, 0.0f), 1.15f);
+        LeanTween.rotateLocal(m_objSpatula, new Vector3(120.0f, 90.0f, 0.0f), val);
     }
 
     public void Release()

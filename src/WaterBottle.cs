@@ -74,7 +74,7 @@ public class WaterBottle : MonoBehaviour
     void Update()
     {
         // Mode 13 tracks the flip every frame, even before landing.
-        if ( GameScene.instance.GetMode() == 13)
+        if ( GameScene.instance.GetCurrentMode() == 13)
         {
             checkIfFullFlip();
         }
@@ -85,7 +85,7 @@ public class WaterBottle : MonoBehaviour
         {
             // Mode 7 has its own test. Because it is a separate if, mode 7 also falls through to
             // the level-based checks below.
-            if (GameScene.instance.GetMode() == 7  )
+            if (GameScene.instance.GetCurrentMode() == 7  )
             {
                 if (GetComponent<Rigidbody2D>().angularVelocity < 5.0f 
                     && GetComponent<Rigidbody2D>().angularVelocity > -5.0f)
@@ -97,7 +97,7 @@ public class WaterBottle : MonoBehaviour
                     }
                 }
             }
-            if(GameScene.instance.GetMode() == 11 )
+            if(GameScene.instance.GetCurrentMode() == 11 )
             {
                 if (GetComponent<Rigidbody2D>().angularVelocity < 5.0f
                     && GetComponent<Rigidbody2D>().angularVelocity > -5.0f)
@@ -118,7 +118,7 @@ public class WaterBottle : MonoBehaviour
                     }
                 }
             }
-            else if (GameScene.instance.GetMode() == 10 )
+            else if (GameScene.instance.GetCurrentMode() == 10 )
             {
                 // Mode 10 ignores spin and checks only the angle.
                 if (transform.localEulerAngles.z < 20.0f
@@ -127,7 +127,7 @@ public class WaterBottle : MonoBehaviour
                     Land();
                 }
             }
-            else if( GameScene.instance.GetMode() == 12)
+            else if( GameScene.instance.GetCurrentMode() == 12)
             {
                 if (GetComponent<Rigidbody2D>().angularVelocity < 100.0f
                     && GetComponent<Rigidbody2D>().angularVelocity > -100.0f)
@@ -139,7 +139,7 @@ public class WaterBottle : MonoBehaviour
                     }
                 }
             }
-            else if (GameScene.instance.GetMode() == 13)
+            else if (GameScene.instance.GetCurrentMode() == 13)
             {
                 // Mode 13 waits until the bottle stops. It scores only an upright finish after a
                 // full flip; any other stop kills.
@@ -157,7 +157,7 @@ public class WaterBottle : MonoBehaviour
                     }
                 }
             }
-            else if (GameScene.instance.GetMode() == 14)
+            else if (GameScene.instance.GetCurrentMode() == 14)
             {
                 if (GetComponent<Rigidbody2D>().angularVelocity < 100.0f
                     && GetComponent<Rigidbody2D>().angularVelocity > -100.0f)
