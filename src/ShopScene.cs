@@ -225,7 +225,7 @@ public class ShopScene : ZGameScene
 
 		Debug.Log("Unlock Next Bird");
 
-		m_listButtons[GameScene.instance.m_listToRandomUnlock[currentUnlockedBird - 1]].m_imageButtonImage.GetComponent<Button>().Select();
+		m_listButtons[GameScene.instance.m_listToRandomUnlock[currentUnlockedBird]].m_imageButtonImage.GetComponent<Button>().Select();
 
 		GameScene.instance.ShowShop(true);
 
