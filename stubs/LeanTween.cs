@@ -105,8 +105,11 @@ public static class LeanTween
     public static LTDescr rotateLocal(GameObject target, Vector3 to, float time) =>
         Vector(target, target.transform.localEulerAngles, to, time, v => target.transform.localEulerAngles = v);
 
+    /// <summary>Turns the short way round, as the library's rotateZ does: 330 to -30 stays put, 330 to 30 turns 60.</summary>
     public static LTDescr rotateZ(GameObject target, float to, float time) =>
-        Float(target, target.transform.localEulerAngles.z, to, time, z => { Vector3 e = target.transform.localEulerAngles; e.z = z; target.transform.localEulerAngles = e; });
+        Float(target, target.transform.localEulerAngles.z, ClosestRot(target.transform.localEulerAngles.z, to), time, z => { Vector3 e = target.transform.localEulerAngles; e.z = z; target.transform.localEulerAngles = e; });
+
+    static float ClosestRot(float from, float to) => from + ((to - from) % 360 + 540) % 360 - 180;
 
     /// <summary>Fades the alpha of the object's colour: a sprite's, a UI graphic's, or else its renderer material's.</summary>
     public static LTDescr alpha(GameObject target, float to, float time)

@@ -342,7 +342,11 @@ namespace UnityEngine
         /// <summary>Empties the scene and the engine's state, as loading a new scene and a fresh install would.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in s_objects.ToList()) go.m_destroyed = true;
+            foreach (GameObject go in s_objects.ToList())
+            {
+                go.m_destroyed = true;
+                foreach (Component c in go.m_components) c.m_destroyed = true;
+            }
             s_objects.Clear();
             LeanTween.reset();
             PlayerPrefs.DeleteAll();
@@ -385,7 +389,7 @@ namespace UnityEngine
             if (was == now || !go.inScene) return;
             foreach (GameObject g in Tree(go).ToList())
             {
-                if (!g.m_active) continue;
+                if (g != go && !g.m_active) continue;
                 foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>())
                 {
                     if (now) Wake(mb);
