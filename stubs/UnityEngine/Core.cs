@@ -389,7 +389,7 @@ namespace UnityEngine
             if (was == now || !go.inScene) return;
             foreach (GameObject g in Tree(go).ToList())
             {
-                if (!g.m_active) continue;
+                if (g != go && !g.m_active) continue;
                 foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>())
                 {
                     if (now) Wake(mb);
