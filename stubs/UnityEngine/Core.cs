@@ -386,16 +386,19 @@ namespace UnityEngine
         internal static void ActiveChanged(GameObject go, bool was)
         {
             bool now = go.activeInHierarchy;
-            if (was == now || !go.inScene) return;
-            foreach (GameObject g in Tree(go).ToList())
+            if (was != now && go.inScene) Propagate(go, now);
+        }
+
+        /// <summary>Wakes or disables the scripts below, leaving out the objects switched off on their own.</summary>
+        static void Propagate(GameObject go, bool now)
+        {
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
             {
-                if (g != go && !g.m_active) continue;
-                foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>())
-                {
-                    if (now) Wake(mb);
-                    else if (mb.m_awoken && mb.enabled) { mb.StopAllCoroutines(); Call(mb, "OnDisable", null); }
-                }
+                if (now) Wake(mb);
+                else if (mb.m_awoken && mb.enabled) { mb.StopAllCoroutines(); Call(mb, "OnDisable", null); }
             }
+            foreach (Transform child in go.transform)
+                if (child.gameObject.m_active) Propagate(child.gameObject, now);
         }
 
         internal static void Destroy(Object o)
