@@ -342,7 +342,11 @@ namespace UnityEngine
         /// <summary>Empties the scene and the engine's state, as loading a new scene and a fresh install would.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in s_objects.ToList()) go.m_destroyed = true;
+            foreach (GameObject go in s_objects.ToList())
+            {
+                go.m_destroyed = true;
+                foreach (Component c in go.m_components) c.m_destroyed = true;
+            }
             s_objects.Clear();
             LeanTween.reset();
             PlayerPrefs.DeleteAll();
