@@ -12,6 +12,7 @@ public static class Program
 	const float FRAME = 1f / 60f;
 
 	public static void Main () {
+		UnityEngine.Random.InitState(1);
 		HoleGameScene.Build();
 		EngineHost.Frame(FRAME);
 		Console.WriteLine("Shown: " + Shown());
