@@ -115,7 +115,7 @@ public static class HoleGameScene
 		GameObject hole = Make("Hole", obj);
 		Add<AudioSource>(hole);
 		GameObject end = Make("HoleEnd", hole);
-		HoleEndCollision endCollision = Add<HoleEndCollision>(end, ("explosionMark", Hidden("ExplosionMark", end)), ("audioBoom", Clip("boom")));
+		HoleEndCollision endCollision = Add<HoleEndCollision>(end, ("explosionMark", Hidden("ExplosionMark", hole)), ("audioBoom", Clip("boom")));
 		Add<HoleController>(hole, ("collision", endCollision), ("suckParticle", Add<ParticleSystem>(Hidden("SuckParticle", hole))),
 			("holePhysicsMaterial", new PhysicMaterial()), ("HoleCover", Make("HoleCover", hole)),
 			("listOfHoleColliders", new List<Collider> { Add<BoxCollider>(Make("Rim", hole)) }));

@@ -16,10 +16,11 @@ public class Timer : ZSingleton<Timer>
 
 	public float 			m_timerVal;
     public bool             isActive;
+    float                   baseTimerCap;
 
     void Awake()
     {
-
+        baseTimerCap = timerCap;
     }
 
     public void StartTimer()
@@ -30,7 +31,7 @@ public class Timer : ZSingleton<Timer>
         
         offset = ( offset > 4 ) ? 4 : offset;
 
-        timerCap += offset * 2;
+        timerCap = baseTimerCap + offset * 2;
 
         m_timerVal = timerCap;
 
