@@ -110,7 +110,8 @@ public static class HoleGameScene
 		GameScene game = Add<GameScene>(obj, ("m_listToRandomUnlock", new List<int> { 0, 2, 1, 3 }),
 			("m_rootUIBestScore", Make("UIBestScore", obj)), ("m_rootMain", Make("Main", obj)),
 			("m_textModes", Label("TextModes", obj)), ("m_objectBox", Make("Box", obj)), ("m_audioButton", Clip("button")));
-		Add<ShareScreen>(Hidden("ShareScreen", obj));
+		ShareScreen share = Add<ShareScreen>(Hidden("ShareScreen", obj));
+		Add<Button>(Make("btn_ok", share.gameObject)).onClick.AddListener(share.Ok);
 
 		GameObject hole = Make("Hole", obj);
 		Add<AudioSource>(hole);
@@ -128,8 +129,10 @@ public static class HoleGameScene
 		Add<ResultsBanner>(banner, ("audioSwipe", Clip("swipe")), ("m_objectBanner", Hidden("BannerText", banner)));
 		banner.GetComponent<ResultsBanner>().m_textBanner = Add<Text>(Find(banner, "BannerText"));
 		Add<LevelChecker>(Make("ProgressBar", obj), ("m_imageBar", Add<Image>(Make("Fill", obj))));
-		Add<WatchAdsToContinue>(Make("WatchAds", obj), ("btnWatchAds", Hidden("btnWatchAds", obj)), ("btnNoThanks", Hidden("btnNoThanks", obj)),
+		WatchAdsToContinue ads = Add<WatchAdsToContinue>(Make("WatchAds", obj), ("btnWatchAds", Hidden("btnWatchAds", obj)), ("btnNoThanks", Hidden("btnNoThanks", obj)),
 			("audioShowBtn", Clip("show")), ("canWatchAds", true));
+		Add<Button>(Find(obj, "btnWatchAds")).onClick.AddListener(ads.BtnWatchAdCallBack);
+		Add<Button>(Find(obj, "btnNoThanks")).onClick.AddListener(ads.BtnNoThanksCallback);
 
 		LevelGroup group = BuildLevelGroup(obj, out List<SubLevel> subLevels);
 		GameObject levels = Make("LevelManager", obj);
@@ -201,7 +204,10 @@ public static class HoleGameScene
 			Set(obj.GetComponent<ShopScene>(), sprite, new Sprite { name = sprite.Substring(2) });
 		Set(obj.GetComponent<ShopScene>(), "m_particleCelebrate", Add<ParticleSystem>(Hidden("Celebrate", obj)));
 		Set(obj.GetComponent<ShopScene>(), "m_objItem", item);
-		return obj.GetComponent<ShopScene>();
+		ShopScene shop = obj.GetComponent<ShopScene>();
+		Add<Button>(shop.m_objectButtonUnlock).onClick.AddListener(shop.UnlockNow);
+		Add<Button>(shop.m_objCloseButton).onClick.AddListener(shop.Back);
+		return shop;
 	}
 
 	static LevelData Pattern () {

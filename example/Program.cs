@@ -38,8 +38,7 @@ public static class Program
 		Console.WriteLine("Ate a bomb: " + Find<Text>("GameScene/Banner/BannerText").text);
 		EngineHost.Run(4.5f);
 		Console.WriteLine("Watch ad offered: " + Find("GameScene/btnWatchAds").activeSelf + ", no thanks: " + Find("GameScene/btnNoThanks").activeSelf);
-		WatchAdsToContinue.Instance.BtnNoThanksCallback();
-		EngineHost.Frame(FRAME);
+		Tap("GameScene/btnNoThanks");
 		Console.WriteLine("Shown: " + Shown());
 		Tap("ResultsScene/btn_play");
 		Console.WriteLine("Shown: " + Shown());

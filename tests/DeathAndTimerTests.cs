@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 using static Host;
@@ -10,11 +9,6 @@ public class DeathAndTimerTests : SceneTest
 		StartHoleGame();
 		Tap("HomeScene/btn_play");
 		return Spawned<NonConsumeables>()[0];
-	}
-
-	static void Press (string p_path, UnityAction p_call) {
-		Add<Button>(Find(p_path)).onClick.AddListener(p_call);
-		Tap(p_path);
 	}
 
 	static string Banner () {
@@ -93,7 +87,7 @@ public class DeathAndTimerTests : SceneTest
 		Assert.Equal(0.65f, Find("GameScene/btnNoThanks").transform.localScale.x, 3);
 		float bar = Bar();
 
-		Press("GameScene/btnWatchAds", WatchAdsToContinue.Instance.BtnWatchAdCallBack);
+		Tap("GameScene/btnWatchAds");
 
 		Assert.Equal(GAME_STATE.IDLE, GameScene.instance.m_eState);
 		Assert.Equal("", Banner());
@@ -149,7 +143,7 @@ public class DeathAndTimerTests : SceneTest
 	public void NoThanksAndALaterDieShowTheResultsOnce () {
 		Swallow(Play());
 		EngineHost.Run(4);
-		Press("GameScene/btnNoThanks", WatchAdsToContinue.Instance.BtnNoThanksCallback);
+		Tap("GameScene/btnNoThanks");
 		Assert.True(Shown("ResultsScene"));
 		Tap("ResultsScene/btn_play");
 

@@ -31,7 +31,7 @@ public class ShopTests : SceneTest
 	}
 
 	static void Unlock () {
-		Shop.UnlockNow();
+		Tap("ShopScene/objectButtonUnlock");
 		EngineHost.Run(10);
 	}
 
