@@ -296,7 +296,6 @@ namespace UnityEngine
                 if ((t = t.m_children.FirstOrDefault(c => c.name == part)) == null) return null;
             return t;
         }
-        public int childCount => m_children.Count;
         public Transform GetChild(int index) => m_children[index];
         public IEnumerator GetEnumerator() => m_children.ToList().GetEnumerator();
     }

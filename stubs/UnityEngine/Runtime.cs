@@ -37,7 +37,6 @@ namespace UnityEngine
         static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
         public static int GetInt(string key, int defaultValue = 0) => s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) { s_values[key] = value; }
-        public static bool HasKey(string key) => s_values.ContainsKey(key);
         public static void DeleteAll() { s_values.Clear(); }
         public static void Save() { }
     }
@@ -96,7 +95,6 @@ namespace UnityEngine
         public PhysicMaterial material;
     }
     public class BoxCollider : Collider { }
-    public class SphereCollider : Collider { }
 
     public class Collider2D : Behaviour
     {
@@ -117,7 +115,6 @@ namespace UnityEngine
         public GameObject gameObject { get; }
         public Vector3 relativeVelocity { get; }
         public Transform transform => gameObject.transform;
-        public Collider collider => gameObject.GetComponent<Collider>();
     }
 
     /// <summary>What the host hands to OnCollisionEnter2D for a 2D contact.</summary>
@@ -126,7 +123,6 @@ namespace UnityEngine
         public Collision2D(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; }
         public Transform transform => gameObject.transform;
-        public Collider2D collider => gameObject.GetComponent<Collider2D>();
     }
 
     public class Material : Object
