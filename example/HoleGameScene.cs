@@ -205,6 +205,7 @@ public static class HoleGameScene
 		Set(obj.GetComponent<ShopScene>(), "m_particleCelebrate", Add<ParticleSystem>(Hidden("Celebrate", obj)));
 		Set(obj.GetComponent<ShopScene>(), "m_objItem", item);
 		ShopScene shop = obj.GetComponent<ShopScene>();
+		Add<Button>(shop.m_objectButton).onClick.AddListener(() => GameScene.instance.ShowShop(false));
 		Add<Button>(shop.m_objectButtonUnlock).onClick.AddListener(shop.UnlockNow);
 		Add<Button>(shop.m_objCloseButton).onClick.AddListener(shop.Back);
 		return shop;

@@ -150,11 +150,13 @@ public class GameScene : ZGameScene
 	}
 
 	/// <summary>
-	/// Opens the shop over the game: the unlock screen, or with p_isUnlock the shop list.
+	/// Opens the shop over the game: the unlock screen with its gift box, or with p_isUnlock the shop list.
 	/// </summary>
 	public void ShowShop (bool p_isUnlock) {
 		ZGameMgr.instance.ShowScene("GameScene");
 		ShopScene.instance.gameObject.SetActive(true);
+		if (!p_isUnlock)
+			m_objectBox.SetActive(true);
 		ShopScene.instance.SetupScene(p_isUnlock);
 	}
 

@@ -39,7 +39,8 @@ public class ShopTests : SceneTest
 	public void UnlockRevealsTheNextBirdAndOpensTheShop () {
 		StartHoleGame();
 		Game.AddCoins(250);
-		Game.ShowShop(false);
+		Tap("HomeScene/btn_shop");
+		Tap("ShopScene/objectButton");
 		Assert.Equal("UNLOCK\nNEW GIFT!", Text("textName"));
 		Assert.Equal(new Vector3(120, 120, 120), Game.m_objectBox.transform.localScale);
 		Assert.True(Shown("ShopScene/objectButtonUnlock"));
@@ -61,6 +62,11 @@ public class ShopTests : SceneTest
 		Assert.Same(Find("ShopScene/Bird2/Image"), EventSystem.current.currentSelectedGameObject);
 		Assert.True(Shown("ShopScene/objectShopContainer") && Shown("ShopScene/objCloseButton"));
 		Assert.Equal(1, Count("celebrate"));
+
+		Tap("ShopScene/objectButton");
+		Assert.True(Shown("GameScene/Box"));
+		Unlock();
+		Assert.True(Shown("ShopScene/Item/Lava") && PlayerPrefs.GetInt("birdbought1") == 1);
 	}
 
 	[Fact]
@@ -73,7 +79,7 @@ public class ShopTests : SceneTest
 		StartHoleGame();
 		Tap("HomeScene/btn_shop");
 		Assert.Equal(("Beach", "selected"), (Text("textName"), Sprite(2)));
-		Game.ShowShop(false);
+		Tap("ShopScene/objectButton");
 
 		Unlock();
 
