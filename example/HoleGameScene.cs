@@ -123,10 +123,10 @@ public static class HoleGameScene
 
 		GameObject timerBar = Make("TimerBar", obj);
 		Add<Image>(timerBar);
-		Add<Timer>(Make("Timer", obj), ("timerCap", 30f), ("timerBar", timerBar), ("TimesUpText", Hidden("TimesUpText", obj)),
-			("audioTimesUp", Clip("timesup")));
 		GameObject banner = Make("Banner", obj);
 		Add<ResultsBanner>(banner, ("audioSwipe", Clip("swipe")), ("m_objectBanner", Hidden("BannerText", banner)));
+		Add<Timer>(Make("Timer", obj), ("timerCap", 30f), ("timerBar", timerBar), ("TimesUpText", Find(banner, "BannerText")),
+			("audioTimesUp", Clip("timesup")));
 		banner.GetComponent<ResultsBanner>().m_textBanner = Add<Text>(Find(banner, "BannerText"));
 		Add<LevelChecker>(Make("ProgressBar", obj), ("m_imageBar", Add<Image>(Make("Fill", obj))));
 		WatchAdsToContinue ads = Add<WatchAdsToContinue>(Make("WatchAds", obj), ("btnWatchAds", Hidden("btnWatchAds", obj)), ("btnNoThanks", Hidden("btnNoThanks", obj)),

@@ -100,7 +100,7 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
 }
 
 /// <summary>
-/// Hands out pooled objects made from the prefab of the given name; a put-away one is used again.
+/// Hands out pooled objects made from the prefab of the given name; a put-away one is used again, at the prefab's scale.
 /// </summary>
 public class ZObjectMgr : ZSingleton<ZObjectMgr>
 {
@@ -108,12 +108,14 @@ public class ZObjectMgr : ZSingleton<ZObjectMgr>
 	List<GameObject> m_listSpawned = new List<GameObject>();
 
 	public GameObject Spawn3D (string p_name, Vector3 p_position) {
+		GameObject prefab = m_listPrefabs.Find(p => p.name == p_name);
 		GameObject obj = m_listSpawned.Find(o => o && !o.activeSelf && o.name == p_name);
 		if (obj == null) {
-			obj = Instantiate(m_listPrefabs.Find(p => p.name == p_name));
+			obj = Instantiate(prefab);
 			obj.name = p_name;
 			m_listSpawned.Add(obj);
 		}
+		obj.transform.localScale = prefab.transform.localScale;
 		obj.transform.position = p_position;
 		obj.SetActive(true);
 		return obj;

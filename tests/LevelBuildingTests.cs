@@ -141,6 +141,8 @@ public class LevelBuildingTests : SceneTest
 		Assert.Equal(bombs + 1, On<NonConsumeables>(sub).Count);
 		Assert.Equal(can.transform.localPosition + new Vector3(0, 5, 0), stack.transform.localPosition);
 		Assert.InRange(stack.transform.localScale.y, 17, 24);
+		stack.SetActive(false);
+		Assert.Equal((stack, Vector3.one), (Spawn("Bomb", 0, 0), stack.transform.localScale));
 
 		List<GameObject> before = All();
 		TablePatternSpawner.Instance.SpawnLevel("E");

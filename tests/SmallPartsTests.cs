@@ -110,7 +110,7 @@ public class SmallPartsTests : SceneTest
 		Button button = Add<Button>(btn);
 		button.spriteState.pressedSprite = new Sprite();
 		Shadow shadow = Add<Shadow>(btn);
-		Add<ButtonInteractionObj>(btn, ("m_ButtonComponent", button), ("m_ButtonImg", Add<Image>(btn)),
+		Add<ButtonInteractionObj>(btn, ("m_ButtonComponent", button), ("m_ButtonImg", Add<Image>(btn, ("sprite", new Sprite()))),
 			("m_ParentObjRect", rect), ("m_Shadow", shadow));
 		panel.SetActive(true);
 		void Looks (bool p_play, bool p_btn) {
@@ -127,6 +127,8 @@ public class SmallPartsTests : SceneTest
 		input.PointerDown(btn);
 		Looks(false, true);
 		input.PointerUp();
+		Looks(false, false);
+		button.spriteState.pressedSprite = null;
 		Looks(false, false);
 	}
 

@@ -34,7 +34,10 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite, overrideSprite;
+        Sprite m_overrideSprite;
+        public Sprite sprite;
+        /// <summary>Reads as sprite while no override is set.</summary>
+        public Sprite overrideSprite { get => m_overrideSprite ?? sprite; set => m_overrideSprite = value; }
         public float fillAmount = 1;
     }
 
