@@ -45,7 +45,6 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        public static void Destroy(Object o) => EngineHost.Destroy(o);
         public static void DestroyImmediate(Object o, bool allowDestroyingAssets = false) => EngineHost.Destroy(o);
 
         public static T FindObjectOfType<T>() where T : Object
@@ -187,7 +186,6 @@ namespace UnityEngine
         internal bool m_awoken, m_started;
         internal List<Coroutine> m_coroutines = new List<Coroutine>();
 
-        public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)EngineHost.Call(this, methodName, null), methodName);
         Coroutine StartCoroutine(IEnumerator routine, string methodName)
         {
@@ -481,7 +479,7 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(CopyValue(item, map));
                 return copy;
             }
-            if (value.GetType().IsSerializable && value.GetType().Assembly != typeof(object).Assembly)
+            if (value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().Assembly != typeof(object).Assembly)
             {
                 object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
                 foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
