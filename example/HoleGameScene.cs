@@ -123,11 +123,9 @@ public static class HoleGameScene
 
 		GameObject timerBar = Make("TimerBar", obj);
 		Add<Image>(timerBar);
-		GameObject banner = Make("Banner", obj);
-		Add<ResultsBanner>(banner, ("audioSwipe", Clip("swipe")), ("m_objectBanner", Hidden("BannerText", banner)));
-		Add<Timer>(Make("Timer", obj), ("timerCap", 30f), ("timerBar", timerBar), ("TimesUpText", Find(banner, "BannerText")),
-			("audioTimesUp", Clip("timesup")));
-		banner.GetComponent<ResultsBanner>().m_textBanner = Add<Text>(Find(banner, "BannerText"));
+		GameObject banner = Make("Banner", obj), bannerText = Hidden("BannerText", banner);
+		Add<ResultsBanner>(banner, ("audioSwipe", Clip("swipe")), ("m_objectBanner", bannerText), ("m_textBanner", Add<Text>(bannerText)));
+		Add<Timer>(Make("Timer", obj), ("timerCap", 30f), ("timerBar", timerBar), ("TimesUpText", bannerText), ("audioTimesUp", Clip("timesup")));
 		Add<LevelChecker>(Make("ProgressBar", obj), ("m_imageBar", Add<Image>(Make("Fill", obj))));
 		WatchAdsToContinue ads = Add<WatchAdsToContinue>(Make("WatchAds", obj), ("btnWatchAds", Hidden("btnWatchAds", obj)), ("btnNoThanks", Hidden("btnNoThanks", obj)),
 			("audioShowBtn", Clip("show")), ("canWatchAds", true));

@@ -4,11 +4,11 @@ public class CleanAFMode : GalreBexceneInstance
 {
     public override void Gamescene_Setuplevel(bool hardreset = false)
     {
-        ResultsBanner.Instance.ResetBanner();
         WatchAdsToContinue.Instance.Reset();
         if (!hardreset)
         {
-            // The run goes on: the hole is armed again and the clock runs on from where it stopped.
+            // The run goes on: the banner goes, the hole is armed again and the clock runs on from where it stopped.
+            ResultsBanner.Instance.ResetBanner();
             HoleController.Instance.Expand();
             HoleController.Instance.GetComponentInChildren<HoleEndCollision>(true).gameObject.SetActive(true);
             Timer.Instance.ContinueTimer();

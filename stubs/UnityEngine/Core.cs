@@ -339,12 +339,7 @@ namespace UnityEngine
         /// <summary>Empties the scene and the engine's state, as loading a new scene and a fresh install would.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in s_objects.ToList())
-            {
-                go.m_destroyed = true;
-                foreach (Component c in go.m_components) c.m_destroyed = true;
-            }
-            s_objects.Clear();
+            foreach (GameObject go in s_objects.ToList()) Destroy(go);
             LeanTween.reset();
             PlayerPrefs.DeleteAll();
             Time.time = 0;
