@@ -13,8 +13,7 @@ public class BasketballTests : SceneTest
 
 	// A run with the ball game's effects, shootouts and two balls.
 	void Run () {
-		StartHoleGame();
-		Tap("HomeScene/btn_play");
+		PlayHoleGame();
 		game = Find("GameScene");
 		Add<ParticleShootManager>(game, ("m_textIncrement", Label("Plus", game)),
 			("m_listParticles", System.Enum.GetNames(typeof(ParticleTypeEnum)).Select(n => Hidden(n, game)).ToList()));

@@ -11,8 +11,7 @@ public class BottleFlipTests : SceneTest
 
 	// A run with a bottle, lava (top y -9.5) and platform 100 in the middle.
 	void Run () {
-		StartHoleGame();
-		Tap("HomeScene/btn_play");
+		PlayHoleGame();
 		game = Find("GameScene");
 		lava = Make("Lava", game);
 		lava.transform.position = new Vector3(0, -10, 0);

@@ -7,8 +7,7 @@ using static Host;
 public class DeathAndTimerTests : SceneTest
 {
 	static GameObject Play () {
-		StartHoleGame();
-		Tap("HomeScene/btn_play");
+		PlayHoleGame();
 		return Spawned<NonConsumeables>()[0];
 	}
 

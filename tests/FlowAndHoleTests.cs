@@ -23,14 +23,9 @@ public class FlowAndHoleTests : SceneTest
 
 	static GameObject First { get { return Spawned<Consumeables>()[0]; } }
 
-	static void Play () {
-		StartHoleGame();
-		Tap("HomeScene/btn_play");
-	}
-
 	[Fact]
 	public void ScenesFollowTheButtons () {
-		Play();
+		PlayHoleGame();
 		Assert.True(Shown("GameScene") && !Shown("HomeScene"));
 		Assert.Equal(2, Spawned<Consumeables>().Count);
 		Swallow(First);
@@ -63,7 +58,7 @@ public class FlowAndHoleTests : SceneTest
 
 	[Fact]
 	public void ShareOkHidesItAndSetsTheLevelUpAgain () {
-		Play();
+		PlayHoleGame();
 		Swallow(First);
 		Mouse(true);
 		Mouse(true, 70, 140);
@@ -79,7 +74,7 @@ public class FlowAndHoleTests : SceneTest
 
 	[Fact]
 	public void DragMovesTheHoleAndPressRunsTheVacuum () {
-		Play();
+		PlayHoleGame();
 		Mouse(true);
 		Assert.True(On("SuckParticle"));
 		Assert.NotNull(Find<Collider>("GameScene/Hole/Rim").material);
@@ -106,7 +101,7 @@ public class FlowAndHoleTests : SceneTest
 
 	[Fact]
 	public void SwallowCountsAndPlaysTheMaterialSound () {
-		Play();
+		PlayHoleGame();
 		GameObject obj = First;
 		float time = Timer.Instance.m_timerVal;
 		Swallow(obj);
@@ -120,7 +115,7 @@ public class FlowAndHoleTests : SceneTest
 
 	[Fact]
 	public void ShrinkExpandDieAndResetPos () {
-		Play();
+		PlayHoleGame();
 		Mouse(true);
 		HoleController.Instance.Shrink();
 		EngineHost.Run(0.3f);
@@ -153,7 +148,7 @@ public class FlowAndHoleTests : SceneTest
 
 	[Fact]
 	public void HoleStaysOnTheTableAndOnlyMovesWhileIdle () {
-		Play();
+		PlayHoleGame();
 		float m = Hole.localScale.x * 0.1f;
 		Mouse(true);
 		Mouse(true, 10000, 10000);
@@ -167,7 +162,7 @@ public class FlowAndHoleTests : SceneTest
 
 	[Fact]
 	public void TwoTouchesAreIgnored () {
-		Play();
+		PlayHoleGame();
 		Input.touchCount = 2;
 		Mouse(true);
 		Mouse(true, 70, 140);
@@ -186,7 +181,7 @@ public class FlowAndHoleTests : SceneTest
 
 	[Fact]
 	public void MaterialSoundWaitsFiftyMilliseconds () {
-		Play();
+		PlayHoleGame();
 		Swallow(First);
 		Swallow(First);
 		EngineHost.Frame(FRAME);
@@ -200,7 +195,7 @@ public class FlowAndHoleTests : SceneTest
 
 	[Fact]
 	public void SubLevelsThenTheNextLevel () {
-		Play();
+		PlayHoleGame();
 		Swallow(First);
 		Swallow(First);
 		Assert.Equal(0, Fill);

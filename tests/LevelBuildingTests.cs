@@ -11,14 +11,9 @@ public class LevelBuildingTests : SceneTest
 	static GameObject Spawn (string name, float x, float z) => ZObjectMgr.Instance.Spawn3D(name, new Vector3(x, 1, z));
 	static List<GameObject> All () => Physics.OverlapSphere(Vector3.zero, 1000).Select(c => c.gameObject).ToList();
 
-	static void Play () {
-		StartHoleGame();
-		Tap("HomeScene/btn_play");
-	}
-
 	[Fact]
 	public void RandomThenPatternSubLevel () {
-		Play();
+		PlayHoleGame();
 		Transform s = Sub(1).transform;
 		Assert.InRange(On<Consumeables>(s).Count, 2, 5);
 		Assert.Equal(On<Consumeables>(s).Count, Sub(1).totalConsumeableObject);
@@ -60,7 +55,7 @@ public class LevelBuildingTests : SceneTest
 	[Fact]
 	public void HighLevelsPlaceTenSafeObjects () {
 		PlayerPrefs.SetInt("level", 40);
-		Play();
+		PlayHoleGame();
 		Assert.Equal(11, Sub(1).totalConsumeableObject);
 		Assert.Equal(10, On<Consumeables>(Sub(1).transform).Count(g => g.name == "XS_SafeObj"));
 	}
@@ -81,7 +76,7 @@ public class LevelBuildingTests : SceneTest
 
 	[Fact]
 	public void ClearingLowersTheCountOnlyForConsumables () {
-		Play();
+		PlayHoleGame();
 		SubLevel s = Sub(1);
 		GameObject bomb = Spawn("Bomb", -4, -10), can = Spawn("Can", -4, -10), far = Spawn("Can", 0, 20);
 		List<GameObject> eat = All().FindAll(g => g.GetComponent<Consumeables>());
@@ -96,7 +91,7 @@ public class LevelBuildingTests : SceneTest
 
 	[Fact]
 	public void GenerateLevelResetsTheTableAndKeepsDoNotDestroy () {
-		Play();
+		PlayHoleGame();
 		SubLevel s = Sub(1);
 		GameObject circle = Find("GameScene/SubLevel1Table/CenterCircle"), keep = Make("Keep", s.gameObject), old = s.transform.GetChild(0).gameObject;
 		GameObject near = Spawn("Can", 3, 4), far = Spawn("Can", 6, 4);
@@ -124,7 +119,7 @@ public class LevelBuildingTests : SceneTest
 
 	[Fact]
 	public void BombWakesDefaultObjectsStacksAndPoolReuse () {
-		Play();
+		PlayHoleGame();
 		GameObject bomb = Spawn("Bomb", 0, 30), can = Spawn("Can", 10, 30), safe = Spawn("XS_SafeObj", 10, 30), away = Spawn("Can", 25, 30);
 		bomb.GetComponent<CheckForSmallerObjects>().Initialize();
 		Assert.False(can.GetComponent<Rigidbody>().isKinematic);

@@ -24,6 +24,12 @@ public abstract class SceneTest
 		EngineHost.Frame(FRAME);
 	}
 
+	/// <summary>The hole game's scene with a run started from Home.</summary>
+	protected static void PlayHoleGame () {
+		StartHoleGame();
+		Host.Tap("HomeScene/btn_play");
+	}
+
 	protected static bool Shown (string p_scene) {
 		return Host.Find(p_scene).activeSelf;
 	}
