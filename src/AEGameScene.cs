@@ -129,11 +129,12 @@ public class AEGameScene : ZGameScene {
 				_temp2 = new AELevelData();
 			}
 		}
-		m_listLevelData.Add(_temp2);
+		if(!m_listLevelData.Contains(_temp2))
+			m_listLevelData.Add(_temp2);
 	}
 
 	void SetupLevel () {
-		AELevelData _temp = m_listLevelData[m_currentLevel];
+		AELevelData _temp = m_listLevelData[m_currentLevel % m_listLevelData.Count];
 		m_currentMax = _temp.max;
 		m_currentTarget = _temp.target;
 		m_currentSpeed = _temp.speed;

@@ -119,6 +119,14 @@ public class BatteryGameTests : SceneTest
 	}
 
 	[Fact]
+	public void PassingTheLastLevelStartsTheTableOver () {
+		Play(29);
+		Tap("GameScene/btn_showad");
+		EngineHost.Run(3.5f);
+		Assert.Equal(new[] { "Level 31", "Max 50", "14-26" }, Texts("Level", "Max", "Target"));
+	}
+
+	[Fact]
 	public void LevelsReadQuotedFieldsEmptyFieldsAndCrlfLines () {
 		Play(p_csv: "Level,Name,Target,Range,Speed,Max,Ease,Note1,Note2,Note3\r\n"
 			+ "1,\"Big, \"\"one\"\"\",30,0,2,60,,,\"a\r\nb\",\r\n2,x,5,1,1,9,,,,\r\n");

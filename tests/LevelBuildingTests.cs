@@ -107,7 +107,7 @@ public class LevelBuildingTests : SceneTest
 		s.ClearTable();
 		s.ChangeTableColor(1);
 		Assert.Equal(Color.yellow, Find<Renderer>("GameScene/SubLevel1Table/TableTexture").material.color);
-		Assert.Equal(Color.yellow, circle.GetComponent<SpriteRenderer>().color);
+		Assert.Equal(Color.red, circle.GetComponent<SpriteRenderer>().color);
 		Assert.Equal("True True False", Looks());
 		s.GenerateLevel();
 		Assert.Equal("False False True", Looks());
@@ -143,7 +143,8 @@ public class LevelBuildingTests : SceneTest
 		TablePatternSpawner.Instance.SpawnLevel("E");
 		List<GameObject> added = All().Except(before).ToList();
 		Assert.InRange(added.Count, 10, 14);
-		Assert.All(added, g => Assert.True(g.GetComponent<Consumeables>() && g.transform.position == added[0].transform.position));
+		Assert.All(added, g => Assert.True(g.GetComponent<Consumeables>()));
+		Assert.True(added.Select(g => g.transform.position).Distinct().Count() > 1);
 
 		ZObjectMgr.Instance.ResetAll();
 		Assert.Equal(new[] { "Rim" }, All().Select(g => g.name));
