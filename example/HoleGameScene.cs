@@ -167,7 +167,7 @@ public static class HoleGameScene
 			("tableTexture", Find(table, "TableTexture")), ("centerCircle", circle), ("endTableCollider", Make("EndTable", table)),
 			("glowEffect", Hidden("Glow", table)), ("whiteFlash", Hidden("WhiteFlash", table)), ("spriteMask", Make("Mask", table)),
 			("spawnPoint", spawnPoints[0]), ("listOfSpawnPoints", spawnPoints),
-			("listOfColorTable", new List<Color> { Color.white, Color.yellow }));
+			("listOfColorTable", new List<Color> { Color.white, Color.yellow }), ("listOfCenterColor", new List<Color> { Color.white, Color.red }));
 	}
 
 	/// <summary>

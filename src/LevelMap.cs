@@ -15,6 +15,7 @@ public class LevelMap : MonoBehaviour
     public void GenerateLevel()
     {
         yPos = 0;
+        totalObjects = 0;
         
         for (int currentImage = 0; currentImage < map.Count; currentImage++)
         {
@@ -29,7 +30,8 @@ public class LevelMap : MonoBehaviour
                 }
             }
 
-            yPos += lastPrefab.transform.localScale.y;
+            if (lastPrefab)
+                yPos += lastPrefab.transform.localScale.y;
         }
 
         Debug.Log("TotalObjects: " + totalObjects);

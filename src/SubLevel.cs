@@ -97,8 +97,8 @@ public class SubLevel : MonoBehaviour {
 			tempGroup.Clear();
 		}
 		
-		for(int i = tempIdx.Count - 1; i > 0; i--) {
-			tempSpawnPoints.RemoveAt(tempIdx[i]);
+		for(int i = tempIdx.Count - 1; i >= 0; i--) {
+			tempSpawnPoints.Remove(listOfSpawnPoints[tempIdx[i]]);
 		}
 
 		for (int i = 0; i < tempSpawnPoints.Count; i++) {
@@ -338,7 +338,7 @@ public class SubLevel : MonoBehaviour {
 	
 	public void ChangeTableColor(int p_idx) {
 		tableTexture.GetComponent<Renderer>().material.color = listOfColorTable[p_idx];
-		centerCircle.GetComponent<SpriteRenderer>().color = listOfColorTable[p_idx];
+		centerCircle.GetComponent<SpriteRenderer>().color = listOfCenterColor[p_idx];
 	}
 
 	public void ShowShine() {

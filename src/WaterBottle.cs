@@ -83,8 +83,7 @@ public class WaterBottle : MonoBehaviour
         // and upright window, and Land is called every frame while the test holds.
         if (isFlipped == 2)
         {
-            // Mode 7 has its own test. Because it is a separate if, mode 7 also falls through to
-            // the level-based checks below.
+            // Mode 7 has its own test and skips the level-based checks below.
             if (GameScene.instance.GetCurrentMode() == 7  )
             {
                 if (GetComponent<Rigidbody2D>().angularVelocity < 5.0f 
@@ -97,7 +96,7 @@ public class WaterBottle : MonoBehaviour
                     }
                 }
             }
-            if(GameScene.instance.GetCurrentMode() == 11 )
+            else if(GameScene.instance.GetCurrentMode() == 11 )
             {
                 if (GetComponent<Rigidbody2D>().angularVelocity < 5.0f
                     && GetComponent<Rigidbody2D>().angularVelocity > -5.0f)
@@ -206,8 +205,8 @@ public class WaterBottle : MonoBehaviour
         if (GameScene.instance.GetCurrentMode() == 14)
         {
             // In mode 14, dropping to within 2 units above the lava top kills, checked every frame
-            // without needing a collision.
-            if (isNearLava())
+            // without needing a collision. A dead bottle is not killed again.
+            if (isFlipped != 3 && isNearLava())
             {
                 GameScene.instance.Die();
                 isFlipped = 3;
@@ -226,9 +225,8 @@ public class WaterBottle : MonoBehaviour
             return false;
         }
 
-        // Starts as a 1-unit box at the bottle and grows to cover every box collider on the last
-        // platform.
-        Bounds combinedBounds = new Bounds( transform.position, Vector3.one);
+        // Starts as an empty box at the last platform and grows to cover every box collider on it.
+        Bounds combinedBounds = new Bounds( m_lastTouched.transform.position, Vector3.zero);
 
         var colliders = m_lastTouched.GetComponents<BoxCollider2D>();
         foreach (var item in colliders)
@@ -403,7 +401,7 @@ public class WaterBottle : MonoBehaviour
             GameScene.instance.Die();
             isFlipped = 3;
         }
-        if (coll.gameObject.tag == "Lava" )
+        if (coll.gameObject.tag == "Lava" && isFlipped != 3)
         {
             GameScene.instance.Die();
             isFlipped = 3; 
@@ -435,6 +433,7 @@ public class WaterBottle : MonoBehaviour
             else
             {
                 GameScene.instance.Die();
+                isFlipped = 3;
                 Debug.Log("Flip 0");
             }
         }

@@ -43,9 +43,11 @@ public class ZCameraMgr : MonoBehaviour {
 	
 	public void DoShake()
 	{
-		// Saved here so Update can return the camera to it.
-		OriginalPos = transform.position;
-		OriginalRot = transform.rotation;
+		// Saved when a shake starts, so Update can return the camera to it.
+		if (!Shaking) {
+			OriginalPos = transform.position;
+			OriginalRot = transform.rotation;
+		}
 
 		ShakeIntensity = 0.03f;
 		ShakeDecay = 0.01f;

@@ -16,7 +16,7 @@ public class BottleFlipTests : SceneTest
 		lava = Make("Lava", game);
 		lava.transform.position = new Vector3(0, -10, 0);
 		Add<BoxCollider2D>(lava);
-		var obj = Make("Bottle", game);
+		var obj = Make("Bottle");
 		body = Add<Rigidbody2D>(obj, ("isKinematic", true));
 		Add<BoxCollider2D>(obj);
 		bottle = Add<WaterBottle>(obj, ("m_audioDieBurn", Clip("burn")), ("m_objectSmokeParticle", HoleGameScene.Hidden("Smoke", game)), ("m_objectDie", lava));
@@ -98,13 +98,16 @@ public class BottleFlipTests : SceneTest
 		bottle.Flip();
 		Hit(low);
 		Assert.True(Shown("ResultsScene"));
+		Hit(Platform(1001));
+		Again();
+		Assert.Equal(0, GameScene.instance.GetScore());
 	}
 
 	[Fact]
 	public void LandingRulesByMode () {
 		Run();
-		Assert.Equal(new[] { 1, 1, 0, 0, 1, 1, 0, 1, 0, 1, 0, 1, 0, 0, 1, 0 }, new[] { Flip(0, -59, 19), Flip(0, 0, 341), Flip(0, 61, 0), Flip(0, 0, 21),
-			Flip(7, 30, 15), Flip(10, 500, 19), Flip(10, 0, 21), Flip(11, 4, 9), Flip(11, 4, 15), Flip(12, 99, 19), Flip(12, 101, 0),
+		Assert.Equal(new[] { 1, 1, 0, 0, 0, 1, 1, 0, 1, 0, 1, 0, 1, 0, 0, 1, 0 }, new[] { Flip(0, -59, 19), Flip(0, 0, 341), Flip(0, 61, 0), Flip(0, 0, 21),
+			Flip(7, 30, 15), Flip(7, 4, 9), Flip(10, 500, 19), Flip(10, 0, 21), Flip(11, 4, 9), Flip(11, 4, 15), Flip(12, 99, 19), Flip(12, 101, 0),
 			Flip(14, 99, 9), Flip(14, 99, 11), Flip(0, 0, 0, top, 3), Flip(11, -4, 185), Flip(11, 6, 175) });
 		EngineHost.Run(0.3f);
 		Assert.Equal(180, bottle.transform.localEulerAngles.z);
@@ -142,6 +145,7 @@ public class BottleFlipTests : SceneTest
 		Hit(Make("Spikes", game), "Die");
 		Assert.True(Shown("ResultsScene"));
 		Again();
+		bottle.Flip();
 		Hit(lava, "Lava");
 		EngineHost.Run(0.5f);
 		Assert.Equal((true, true, new Vector3(0, -2, 0), -2f, "burn"),
@@ -152,5 +156,7 @@ public class BottleFlipTests : SceneTest
 		bottle.transform.position = new Vector3(0, -7.5f, 0);
 		EngineHost.Frame(FRAME);
 		Assert.Equal((true, -9.5f), (Shown("ResultsScene"), smoke.transform.localPosition.y));
+		EngineHost.Run(0.6f);
+		Assert.Equal((-9.5f, 2), (bottle.transform.position.y, Played().Count(c => c.name == "burn")));
 	}
 }
