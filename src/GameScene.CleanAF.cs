@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CleanAFMode : GalreBexceneInstance
+public class CleanAFMode : GameSceneInstance
 {
     public override void Gamescene_Setuplevel(bool hardreset = false)
     {

@@ -9,7 +9,7 @@ public enum AEGAME_STATE { IDLE, HOLD, RESULTS }
 /// <summary>
 /// The per-game part of GameScene. A set-up with hardreset starts a new run; without it the run goes on.
 /// </summary>
-public abstract class GalreBexceneInstance
+public abstract class GameSceneInstance
 {
 	public virtual void Gamescene_Setuplevel (bool hardreset = false) { }
 	public virtual void Gamescene_Score () { }
@@ -36,7 +36,7 @@ public class GameScene : ZGameScene
 	public int m_shopPrice = 100;
 
 	/* PRIVATE */
-	GalreBexceneInstance m_gameInstance = new CleanAFMode();
+	GameSceneInstance m_gameInstance = new CleanAFMode();
 	int m_currentScore;
 
 	void Awake () {
