@@ -1,8 +1,5 @@
 using UnityEngine;
 
-#if UNITY_IOS
-#endif
-
 namespace TapticPlugin
 {
     public enum ImpactFeedback
