@@ -101,44 +101,44 @@ public class AEGameScene : ZGameScene {
 	void LoadData () {
 		m_listLevelData = new List<AELevelData>();
 		
-		string[] _temp = CSVReader.SplitCsvLine(m_csvLevelData.text);
-		AELevelData _temp2 = new AELevelData();
-		for(int _i = 0; _i < _temp.Length; _i++) {
+		string[] _fields = CSVReader.SplitCsvLine(m_csvLevelData.text);
+		AELevelData _levelData = new AELevelData();
+		for(int _i = 0; _i < _fields.Length; _i++) {
 			if(_i > 10)
 			if((_i + 1)  % 10 == 0) {
 				print("Next Line");
-				m_listLevelData.Add(_temp2);
+				m_listLevelData.Add(_levelData);
 			}
 			else if((_i + 1)  % 10 == 3) {
-				print("Target " + _temp[_i]);
-				_temp2.target = int.Parse(_temp[_i]);
+				print("Target " + _fields[_i]);
+				_levelData.target = int.Parse(_fields[_i]);
 			}
 			else if((_i + 1)  % 10 == 4) {
-				print("Range " + _temp[_i]);
-				_temp2.range = int.Parse(_temp[_i]);
+				print("Range " + _fields[_i]);
+				_levelData.range = int.Parse(_fields[_i]);
 			}
 			else if((_i + 1)  % 10 == 5) {
-				print("Speed " + _temp[_i]);
-				_temp2.speed = int.Parse(_temp[_i]);
+				print("Speed " + _fields[_i]);
+				_levelData.speed = int.Parse(_fields[_i]);
 			}
 			else if((_i + 1)  % 10 == 6) {
-				print("Max " + _temp[_i]);
-				_temp2.max = int.Parse(_temp[_i]);
+				print("Max " + _fields[_i]);
+				_levelData.max = int.Parse(_fields[_i]);
 			}
 			else if((_i + 1)  % 10 == 2) {
-				_temp2 = new AELevelData();
+				_levelData = new AELevelData();
 			}
 		}
-		if(!m_listLevelData.Contains(_temp2))
-			m_listLevelData.Add(_temp2);
+		if(!m_listLevelData.Contains(_levelData))
+			m_listLevelData.Add(_levelData);
 	}
 
 	void SetupLevel () {
-		AELevelData _temp = m_listLevelData[m_currentLevel % m_listLevelData.Count];
-		m_currentMax = _temp.max;
-		m_currentTarget = _temp.target;
-		m_currentSpeed = _temp.speed;
-		m_currentRange = _temp.range;
+		AELevelData _levelData = m_listLevelData[m_currentLevel % m_listLevelData.Count];
+		m_currentMax = _levelData.max;
+		m_currentTarget = _levelData.target;
+		m_currentSpeed = _levelData.speed;
+		m_currentRange = _levelData.range;
 		
 		m_objectCamera.GetComponent<Camera>().backgroundColor = m_colorNormal;
 		m_objectDefault.transform.localScale = new Vector3(0, 0.5f, 1);

@@ -52,7 +52,6 @@ public class CustomStandaloneInputModule : StandaloneInputModule
 {
     public PointerEventData GetPointerData()
     {
-        var id = 0;
-        return m_PointerData[id];
+        return m_PointerData[0];
     }
 }

@@ -10,8 +10,7 @@ public class CheckForSmallerObjects : MonoBehaviour
             if(obj.gameObject.GetComponent<LevelElement>() && obj.gameObject.GetComponent<LevelElement>().objectType == ObjectType.DEFAULT)
             {
                 obj.GetComponent<Rigidbody>().isKinematic = false;
-                Vector3 setY = (obj.GetComponent<Transform>().position);
-                obj.transform.position = setY + new Vector3(0, 2, 0);
+                obj.transform.position += new Vector3(0, 2, 0);
             }
         }
     }

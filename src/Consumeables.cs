@@ -23,9 +23,6 @@ public class Consumeables : MonoBehaviour, ISuckable
             return;
         }
 
-        Vector3 mylocalPosition = new Vector3(transform.position.x, 
-                        transform.position.y, transform.position.z);
-
         GameObject stack = ZObjectMgr.Instance.Spawn3D("Bomb", Vector3.zero);
 
         stack.transform.parent = transform.parent;

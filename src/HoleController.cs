@@ -58,8 +58,7 @@ public class HoleController : ZSingleton<HoleController>
 
     public void AdjustPitch()
     {
-        float random = Random.Range(0.5f, 1.2f);
-        pitch = random;
+        pitch = Random.Range(0.5f, 1.2f);
         audioSource.pitch = pitch;
     }
 

@@ -47,7 +47,7 @@ public class LTBezier
 		int low = 0, high = (int)len, index = 0;
 		while( low < high ) {
 			// Binary search for the first sample at or above the target.
-			index = low + ((int) (((float)(high - low) / 2f)  ) | 0 );
+			index = low + (high - low) / 2;
 			if( arcLengths[index] < targetLength ) {
 				low = index+1;
 			}
@@ -65,7 +65,7 @@ public class LTBezier
 			
 		// Interpolates within the segment and rescales to t. Halfway through index 3 with len 10
 		// gives 0.35.
-		return (index + ( targetLength - arcLengths[(int)index] ) / ( arcLengths[(int)index + 1] - arcLengths[(int)index] )) / len;
+		return (index + ( targetLength - arcLengths[index] ) / ( arcLengths[index + 1] - arcLengths[index] )) / len;
 	}
 	
 	private Vector3 bezierPoint(float t) {

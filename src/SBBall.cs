@@ -37,8 +37,7 @@ public class SBBall : MonoBehaviour {
     {
         if(m_fakeShadow != null)
         {
-            Vector3 pos = new Vector3(transform.position.x, m_fakeShadow.transform.position.y, m_fakeShadow.transform.position.z);
-            m_fakeShadow.transform.position = pos;
+            m_fakeShadow.transform.position = new Vector3(transform.position.x, m_fakeShadow.transform.position.y, m_fakeShadow.transform.position.z);
         }
     }
 
@@ -144,8 +143,7 @@ public class SBBall : MonoBehaviour {
 			if(_mode == 3) {ScoreEffect4(_score);}
 			if(_mode == 4) {ScoreEffect5(_score);}
 			if(_mode == 5) {
-				int _temp = m_isRingless ? 3 : 1;
-				ScoreEffect6(_temp);
+				ScoreEffect6(m_isRingless ? 3 : 1);
 			}
 			if(_mode == 6) {ScoreEffect7(_score);}
 
@@ -167,8 +165,7 @@ public class SBBall : MonoBehaviour {
 		}
 		else if(coll.gameObject.tag == "Board" || coll.gameObject.tag == "Ring" ) {
 			
-			Vector3 _vel = GetComponent<Rigidbody2D>().velocity / GetValue();
-			GetComponent<Rigidbody2D>().velocity = _vel;
+			GetComponent<Rigidbody2D>().velocity /= GetValue();
 			m_isRingless = false;
 		}
 		
@@ -225,8 +222,8 @@ public class SBBall : MonoBehaviour {
 
     void ScoreEffect3 (int p_score) {
 		GameScene.instance.Score(p_score, true);
-		ParticleTypeEnum _temp = p_score == 3 ? ParticleTypeEnum.Success_CheckPoint : ParticleTypeEnum.Normal_CheckPoint;
-        ZSingleton<ParticleShootManager>.Instance.ShowParticle(_temp, transform.position + new Vector3(0, 20, 0));
+		ParticleTypeEnum _particleType = p_score == 3 ? ParticleTypeEnum.Success_CheckPoint : ParticleTypeEnum.Normal_CheckPoint;
+        ZSingleton<ParticleShootManager>.Instance.ShowParticle(_particleType, transform.position + new Vector3(0, 20, 0));
         
     }
 
@@ -255,15 +252,15 @@ public class SBBall : MonoBehaviour {
 
 	void ScoreEffect5 (int p_score) {
 		GameScene.instance.Score(p_score, true);
-		ParticleTypeEnum _temp = p_score == 3 ? ParticleTypeEnum.Success_CheckPoint : ParticleTypeEnum.Normal_CheckPoint;
-		ZSingleton<ParticleShootManager>.Instance.ShowParticle(_temp, transform.position + new Vector3(0, 20, 0));
+		ParticleTypeEnum _particleType = p_score == 3 ? ParticleTypeEnum.Success_CheckPoint : ParticleTypeEnum.Normal_CheckPoint;
+		ZSingleton<ParticleShootManager>.Instance.ShowParticle(_particleType, transform.position + new Vector3(0, 20, 0));
 
 	}
 
 	void ScoreEffect6 (int p_score) {
 		GameScene.instance.Score(p_score, true);
-		ParticleTypeEnum _temp = p_score == 3 ? ParticleTypeEnum.Success_CheckPoint : ParticleTypeEnum.Normal_CheckPoint;
-		ZSingleton<ParticleShootManager>.Instance.ShowParticle(_temp, transform.position + new Vector3(0, 20, 0));
+		ParticleTypeEnum _particleType = p_score == 3 ? ParticleTypeEnum.Success_CheckPoint : ParticleTypeEnum.Normal_CheckPoint;
+		ZSingleton<ParticleShootManager>.Instance.ShowParticle(_particleType, transform.position + new Vector3(0, 20, 0));
 		
 	}
 

@@ -84,8 +84,6 @@ public class ShopScene : ZGameScene
 		int idx = GameScene.instance.m_listToRandomUnlock[currentUnlockedBird];
 
 
-		string unlockedBirdName = m_objItem.GetComponent<SBBall>().m_listOfBallTypes[idx].ObjName;
-
 		Rarity unlockedBirdRarity = m_objItem.GetComponent<SBBall>().m_listOfBallTypes[idx].BallRarity;
 
 		if(unlockedBirdRarity == Rarity.COMMON)
@@ -179,19 +177,19 @@ public class ShopScene : ZGameScene
 	{
 		LeanTween.scale(boxObject, boxObject.transform.localScale + new Vector3(200.0f, 200.0f, 200.0f), 0.2f);
 		
-		m_particleCelebrate.GetComponent<ParticleSystem>().Clear();
+		m_particleCelebrate.Clear();
 		m_particleCelebrate.gameObject.SetActive(true);
-		m_particleCelebrate.GetComponent<ParticleSystem>().Play();
+		m_particleCelebrate.Play();
 
 
 
 		if(currentShopRarity == 2)
 		{
-			m_particleCelebrate.GetComponent<ParticleSystem>().Emit(200);
+			m_particleCelebrate.Emit(200);
 		}
 		else if(currentShopRarity == 1)
 		{
-			m_particleCelebrate.GetComponent<ParticleSystem>().Emit(100);
+			m_particleCelebrate.Emit(100);
 		}
 
 		LeanTween.delayedCall(0.2f, Explode2);
@@ -243,7 +241,7 @@ public class ShopScene : ZGameScene
 	{
 
 		int idx = 0;
-		foreach(BallType bet in m_objItem.GetComponent<SBBall>().m_listOfBallTypes)
+		foreach(BallType ballType in m_objItem.GetComponent<SBBall>().m_listOfBallTypes)
 		{
 			if(PlayerPrefs.GetInt("birdbought" + idx) > 0)
 			{
@@ -251,12 +249,12 @@ public class ShopScene : ZGameScene
 				{
 					Debug.Log("Current Shop Item: " + idx);
 					m_listButtons[idx].m_imageButtonImage.sprite = m_selected;
-					if(bet.BallRarity == Rarity.RARE)
+					if(ballType.BallRarity == Rarity.RARE)
 					{
 						m_textRarity.color = Color.yellow;
 						m_textRarity.text = "RARE";
 					}
-					else if(bet.BallRarity == Rarity.EPIC)
+					else if(ballType.BallRarity == Rarity.EPIC)
 					{
 						m_textRarity.color = Color.magenta;
 						m_textRarity.text = "EPIC";
@@ -336,7 +334,7 @@ public class ShopScene : ZGameScene
 
 
 		int i = 0;
-		foreach(BallType bet in m_objItem.GetComponent<SBBall>().m_listOfBallTypes)
+		foreach(BallType ballType in m_objItem.GetComponent<SBBall>().m_listOfBallTypes)
 		{
 			if(PlayerPrefs.GetInt("birdbought" + i) > 0)
 			{
@@ -348,12 +346,12 @@ public class ShopScene : ZGameScene
 				{
 					m_listButtons[i].m_imageButtonImage.sprite = m_selected;
 					//Rarity		
-					if(bet.BallRarity == Rarity.RARE)
+					if(ballType.BallRarity == Rarity.RARE)
 					{
 						m_textRarity.color = Color.yellow;
 						m_textRarity.text = "RARE";
 					}
-					else if(bet.BallRarity == Rarity.EPIC)
+					else if(ballType.BallRarity == Rarity.EPIC)
 					{
 						m_textRarity.color = Color.magenta;
 						m_textRarity.text = "EPIC";
@@ -387,9 +385,9 @@ public class ShopScene : ZGameScene
 			m_objectButton.gameObject.SetActive(true);
 
 			m_objectShopContainer.SetActive(true);
-			Vector3 p_posTarget = new Vector3(0.0f, -180.0f, 20.0f);
+			Vector3 posTarget = new Vector3(0.0f, -180.0f, 20.0f);
 			m_objectShopContainer.gameObject.transform.localPosition -= new Vector3(0.0f, 60.0f, 0.0f);
-			LeanTween.moveLocal(m_objectShopContainer.gameObject, p_posTarget, 0.3f)
+			LeanTween.moveLocal(m_objectShopContainer.gameObject, posTarget, 0.3f)
 			   .setEase(LeanTweenType.easeOutCubic)
 			   .setOnComplete(ShowItem);
 

@@ -40,7 +40,6 @@ public class SubLevel : MonoBehaviour {
 	}
 
 	public void GeneratePattern() {
-		int gridCtr = 0;
 		float rot = Random.Range(0,360);
 
 		tempSpawnPoints.Clear();
@@ -141,7 +140,6 @@ public class SubLevel : MonoBehaviour {
 		float height = 0;
 
 		ZSingleton<ManualLevelManager>.Instance.ShuffleList();
-		int gridCtr = 0;
 		int randomIdx = 0;
 		int maxs = 0;
 
@@ -184,12 +182,12 @@ public class SubLevel : MonoBehaviour {
 				
 				} else {
 
-					bool hasBomb = Random.Range(0, 100) > 80 ? true : false;
+					bool hasBomb = Random.Range(0, 100) > 80;
 					if (hasBomb && curObj.GetComponent<Consumeables>() && GameScene.instance.GetLevel() > 10) {
 						tempSpawn.GetComponent<Consumeables>().SpawnStack();
 					}
 
-					bool randomSmallObject = Random.Range(0, 100) > 70 ? true : false;
+					bool randomSmallObject = Random.Range(0, 100) > 70;
 					if (randomSmallObject) {
 						SpawnRandomThings(listOfSpawnPoints[randomIdx].transform.position);
 					}
@@ -207,7 +205,6 @@ public class SubLevel : MonoBehaviour {
 			} else {
 				randomIdx++;
 			}
-			gridCtr++;
 		}
 	}
 
@@ -232,7 +229,6 @@ public class SubLevel : MonoBehaviour {
 		toSpawn.Clear();
 		ZSingleton<ManualLevelManager>.Instance.ShuffleList();
 		int randomIndex = 0;
-		int gridCtr = 0;
 
 		for (int i = 0; i < listOfSpawnPoints.Count; i++) {
 			randomIndex = Mathf.Clamp(randomIndex, 0, ZSingleton<ManualLevelManager>.Instance.listOfToSpawn.Count - 1);
@@ -267,8 +263,8 @@ public class SubLevel : MonoBehaviour {
 		int length = UnityEngine.Random.Range(3, 5);
 
 		int currentHeight = 0;
-		float width = p_position.x - ((float)height * 0.5f);
-		float length2 = p_position.z - ((float)length * 0.5f);
+		float width = p_position.x - (height * 0.5f);
+		float length2 = p_position.z - (length * 0.5f);
 		float tempPos = length2;
 		GameObject tempObj = null;
 		for (int i = 0; i < height; i++) {
@@ -350,7 +346,7 @@ public class SubLevel : MonoBehaviour {
 	}
 
 	public void SpawnCircleCenter() {
-		bool isActive = Random.Range(0, 100) > 60 ? true : false;
+		bool isActive = Random.Range(0, 100) > 60;
 		centerCircle.gameObject.SetActive(isActive);
 		if (isActive) 
 			centerCircle.GetComponent<TableCircleRotator>().Activate();

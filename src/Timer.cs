@@ -83,7 +83,7 @@ public class Timer : ZSingleton<Timer>
 
             // Bar colour follows the fraction left: red below 0.3, yellow below 0.6, otherwise
             // green. The height stays 0.16.
-            float scaleVal = Mathf.Min((m_timerVal * 1.0f / timerCap), 1.0f);
+            float scaleVal = Mathf.Min((m_timerVal / timerCap), 1.0f);
             if ( scaleVal < 0.3f)
             {
                 timerBar.GetComponent<Image>().color = Color.red;

@@ -234,8 +234,6 @@ public class WaterBottle : MonoBehaviour
             combinedBounds.Encapsulate(item.bounds);
         }
 
-        float w = combinedBounds.extents.x;
-        float h = combinedBounds.extents.y;
         float x = m_lastTouched.transform.position.x;
         float y = m_lastTouched.transform.position.y;
 
@@ -244,7 +242,6 @@ public class WaterBottle : MonoBehaviour
         // inside the span and above the platform's centre.
         float leftX = x - combinedBounds.extents.x;
         float rightX = x + combinedBounds.extents.x;
-        float topY = y + combinedBounds.extents.y;
 
         if (transform.position.x > leftX)
         {
@@ -323,7 +320,7 @@ public class WaterBottle : MonoBehaviour
                 return;
             }
             // Spin-up is requested only while the score is 3 or less.
-            bool shouldSpeedUp = GameScene.instance.GetScore() > 3 ? false : true;
+            bool shouldSpeedUp = GameScene.instance.GetScore() <= 3;
             FidgetSpinnerPlatform.instance().BottleLanded(m_lastTouched.name, shouldSpeedUp);
         } 
         Score();

@@ -64,8 +64,8 @@ public class WaterBottleScoreChecker : MonoBehaviour
 	private void ScoreEffect3(int p_score)
 	{
 		GameScene.instance.Score (p_score, true);
-		// A 3-point shot shows particle value 1 and any other score shows 5.
-		ParticleTypeEnum particleType = (ParticleTypeEnum)(p_score == 3 ? 1 : 5);
+		// A 3-point shot shows the success particle and any other score the normal one.
+		ParticleTypeEnum particleType = p_score == 3 ? ParticleTypeEnum.Success_CheckPoint : ParticleTypeEnum.Normal_CheckPoint;
 		ZSingleton<ParticleShootManager>.Instance.ShowParticle (particleType, transform.position + new Vector3(0,20,0));
 	}
 	private void ScoreEffect4(int p_score)
@@ -83,7 +83,7 @@ public class WaterBottleScoreChecker : MonoBehaviour
 	private void ScoreEffect5(int p_score)
 	{
 		GameScene.instance.Score (p_score, true);
-		ParticleTypeEnum particleType = (ParticleTypeEnum)(p_score == 3 ? 1 : 5);
+		ParticleTypeEnum particleType = p_score == 3 ? ParticleTypeEnum.Success_CheckPoint : ParticleTypeEnum.Normal_CheckPoint;
 		ZSingleton<ParticleShootManager>.Instance.ShowParticle (particleType, transform.position + new Vector3(0,20,0));
 
 	}
@@ -93,6 +93,6 @@ public class WaterBottleScoreChecker : MonoBehaviour
 	{
 		float ballVelocity = p_rb.velocity.y;
 		// A shot counts as ringless only when falling faster than 190 units per second.
-		return ballVelocity < -190 ? true : false;
+		return ballVelocity < -190;
 	}
 }

@@ -44,11 +44,8 @@ public class WindManager : MonoBehaviour {
 
 	private float GetIntensity (float p_intensity)
 	{
-		float newIntensity = 0;
-
 		// Maps 0 to 5 onto 0 to 100, so 2.5 gives 50. Inputs outside the range are not clamped.
-		newIntensity = remapValue (p_intensity, 0, 5, 0, 100);
-		return newIntensity;
+		return remapValue (p_intensity, 0, 5, 0, 100);
 	}
 
 	private float remapValue(float p_value, float p_from1, float p_to1, float p_from2, float p_to2)
