@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -72,10 +71,9 @@ public class DeathAndTimerTests : SceneTest
 		Assert.False(Shown("ResultsScene"));
 		EngineHost.Run(0.15f);
 		Assert.True(Shown("ResultsScene"));
-		GameObject timesUp = (GameObject)typeof(Timer).GetField("TimesUpText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Timer.Instance);
 		Tap("ResultsScene/btn_play");
 		Tap("HomeScene/btn_play");
-		Assert.False(timesUp.activeSelf);
+		Assert.Equal("", Banner());
 	}
 
 	[Fact]
